@@ -107,7 +107,7 @@ namespace Torrimex.Navsuite.UserObjects
 
 			foreach (SUserObject userObj in userObjects)
 			{
-				userObj.Flags |= UserObjectFlags.Display;
+				userObj.Flags |= UserObjectFlags.Displayed;
 
 				// Assumes every snapshot still has a live object with that ID, since the result is
 				// dereferenced without a null check.

@@ -12,12 +12,6 @@ using Torrimex.Navsuite.EventMediatorPublishableEvents;
 
 namespace Torrimex.Navsuite.UserObjects
 {
-  public enum UserObjectAction
-  {
-    Create, Import, Delete, Display, Move, Name, Notes, Flags, NameNotes, ColorID, ImageID, Geometry, WarningZone,
-    Depth, WaterTemperature
-  }
-
   /// <summary>
   /// One edit of a waypoint. Next() adds more edits for the same Guid, and they run in order within
   /// a single Execute.

@@ -1,0 +1,10 @@
+namespace Torrimex.Navsuite.CommandQueue
+{
+  /// <summary>
+  /// A unit of work that the data cache server runs.
+  /// </summary>
+  public interface ICommand
+  {
+    object Execute();
+  }
+}

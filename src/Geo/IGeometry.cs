@@ -1,0 +1,9 @@
+namespace Torrimex.Navsuite.Geo
+{
+  /// <summary>
+  /// A shape on the earth.
+  /// </summary>
+  public interface IGeometry
+  {
+  }
+}
