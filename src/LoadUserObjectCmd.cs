@@ -80,7 +80,7 @@ namespace Torrimex.Navsuite.UserObjects
 				// passed with it to Find.
 				UserObjectFlags flags = (UserObjectFlags)flagArr[0];
 				UserObjectFlags mask = (UserObjectFlags)flagArr[1];
-				suobjs = FilterForUserObjects(uomgr.Find(flags, mask));
+				suobjs = FilterForUserObjects(uomgr.Find(mask, flags));
 			}
 			else
 			{

@@ -94,7 +94,7 @@ namespace Torrimex.Navsuite.UserObjects
           if (_Action == UserObjectAction.Import)
           {
             string newName = name;
-            for (int i = 1; i < 10; ++i)
+            for (int i = 1; i <= 10; ++i)
             {
               obj = (UserObject) NavSpace.UserObjectManager.Find(newName);
               if (obj == null) break;
@@ -217,6 +217,7 @@ namespace Torrimex.Navsuite.UserObjects
           break;
       }
       if (_Next != null) obj = _Next.ExecuteChain(mgr, obj);
+      if (_Next != null) _Modified |= _Next._Modified;
       return obj;
     }
 

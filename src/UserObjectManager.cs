@@ -46,7 +46,7 @@ namespace Torrimex.Navsuite.UserObjects
       _SaveDelay.Elapsed += _SaveDelay_Elapsed;
       // The storage object hands each loaded item to AddObject, so names get de-duplicated on load
       // exactly as they do on a live add.
-      _Storage = new FileStorage(path, AddObject, new UserObjectBuilder(), null);
+      _Storage = new FileStorage(path, AddObject, new UserObjectBuilder(), StorageErrorHandler);
 
       _NavSpace = navSpace;
       // Only the first anchor waypoint found sets up the vessel anchor; any later ones keep their

@@ -1,5 +1,5 @@
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 
 using Torrimex.Navsuite.Common;
@@ -23,7 +23,7 @@ namespace UserObjects.Tests
   public class TestSpace : IDisposable
   {
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "uo-test-" + Guid.NewGuid().ToString("N"));
-    public readonly ArrayList Events = new ArrayList();
+    public readonly List<string> Events = new List<string>();
     public Vessel Vessel;
 
     public TestSpace()
@@ -67,15 +67,23 @@ namespace UserObjects.Tests
     }
 
     /// <summary>
-    /// Creates a waypoint with an image, as a stored line needs one, and returns its Guid.
+    /// Creates or imports a waypoint with an image, as a stored line needs one, and returns its Guid.
     /// </summary>
-    public Guid Create(string name, GlobePoint pos, bool envData)
+    public Guid Add(UserObjectAction action, string name, GlobePoint pos, UserObjectFlags flags, bool envData)
     {
       Guid id = Guid.NewGuid();
-      UserObjectCmd cmd = new UserObjectCmd(UserObjectAction.Create, id, pos, (UserObjectFlags) 0, envData, name);
+      UserObjectCmd cmd = new UserObjectCmd(action, id, pos, flags, envData, name);
       cmd.Next(UserObjectAction.ImageID, "Fish1");
       Run(cmd);
       return id;
+    }
+
+    /// <summary>
+    /// The line with its checksum: two hex digits of the XOR of all that comes before.
+    /// </summary>
+    public static string Signed(string line)
+    {
+      return line + UserObjectBuilder.CheckSum(line, 0, line.Length).ToString("X2");
     }
 
     public SUserObject Load(Guid id)
@@ -94,7 +102,7 @@ namespace UserObjects.Tests
     public void Dispose()
     {
       EventMediatorFacade.Published -= OnPublished;
-      Manager.Dispose();
+      if (Manager != null) Manager.Dispose();
       Directory.Delete(Folder, true);
     }
   }
