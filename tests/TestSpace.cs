@@ -46,14 +46,13 @@ namespace UserObjects.Tests
     /// <summary>
     /// A new vessel at 41.5 N 70.5 W with readings, and a new navigation space, which loads the store.
     /// </summary>
-    public UserObjectManager Start()
+    public void Start()
     {
       Vessel = new Vessel();
       Vessel.Position = Point(41.5, -70.5);
       Vessel.WaterTemperature = Temperature.Celsius(12.5);
       Vessel.DepthBelowWater = Depth.Meters(18.25);
       new NavSpace(Vessel);
-      return Manager;
     }
 
     public UserObjectManager Manager
