@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Text;
 
 using Torrimex.Toolkit.PersistentCollections;
@@ -143,16 +144,16 @@ namespace Torrimex.Navsuite.UserObjects
         new StringBuilder( "2UO");
       String uoid = _Guid.ToString("N").ToUpper();
       sb.Append( '|' ).Append( uoid )
-        .Append( '|' ).Append( _Created.ToString("yyyyMMdd-HHmmss") )
+        .Append( '|' ).Append( _Created.ToString("yyyyMMdd-HHmmss", CultureInfo.InvariantCulture) )
         .Append( '|' ).Append( Name )
         .Append( '|' ).Append( Notes ).Append('|');
       // An unknown temperature is written as an empty field and read back as Unknown.
       if (!WaterTemperature.IsUnknown())
-        sb.Append(WaterTemperature.InCelsius.ToString("0.0"));
+        sb.Append(WaterTemperature.InCelsius.ToString("0.0", CultureInfo.InvariantCulture));
       sb.Append('|');
       // Depths of zero or below are written as empty and come back as Unknown.
       if (Depth.InMeters > 0)
-        sb.Append(Depth.InMeters.ToString("0.000"));
+        sb.Append(Depth.InMeters.ToString("0.000", CultureInfo.InvariantCulture));
       sb.Append('|');
       sb.Append( ImageID ).Append( '|' )
         .Append( ColorID ).Append( '|' )

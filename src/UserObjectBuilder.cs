@@ -42,7 +42,7 @@ namespace Torrimex.Navsuite.UserObjects
       deg = Math.Abs(deg);
       int intDeg = (int)deg;
       double minutes = (deg - intDeg) * 60;
-      string degMin = minutes.ToString("00.0000") + '|';
+      string degMin = minutes.ToString("00.0000", CultureInfo.InvariantCulture) + '|';
       if (lat)
       {
         // Latitude degrees are padded to 2 digits and longitude to 3, which matches \d\d and
@@ -69,12 +69,12 @@ namespace Torrimex.Navsuite.UserObjects
       {
         Angle latd = new Angle(
           Int32.Parse( g["latd"].Value ),
-          Double.Parse( g["latm"].Value ),
+          Double.Parse( g["latm"].Value, CultureInfo.InvariantCulture ),
           g["ns"].Value == "N" );
 
         Angle lond = new Angle(
           Int32.Parse( g["lond"].Value ),
-          Double.Parse( g["lonm"].Value ),
+          Double.Parse( g["lonm"].Value, CultureInfo.InvariantCulture ),
           g["ew"].Value == "E" );
         return new GlobePoint( latd, lond );
       }
@@ -113,11 +113,10 @@ namespace Torrimex.Navsuite.UserObjects
       obj.Notes = g["notes"].Value;
 
       string s = g["wtemp"].Value;
-      // An empty field means unknown. Parsing uses the current culture, so a comma decimal
-      // separator would fail on "0.0" text.
-      obj.WaterTemperature = (s != String.Empty) ? Temperature.Celsius( Double.Parse(s) ) : Temperature.Unknown;
+      // An empty field means unknown.
+      obj.WaterTemperature = (s != String.Empty) ? Temperature.Celsius( Double.Parse(s, CultureInfo.InvariantCulture) ) : Temperature.Unknown;
       s = g["depth"].Value;
-      obj.Depth = (s != String.Empty ) ? Depth.Meters( Double.Parse(s) ) : Depth.Unknown;
+      obj.Depth = (s != String.Empty ) ? Depth.Meters( Double.Parse(s, CultureInfo.InvariantCulture) ) : Depth.Unknown;
       obj.ImageID = g["img"].Value;
       obj.ColorID = Byte.Parse( g["color"].Value );
       obj.Flags = (UserObjectFlags) UInt32.Parse(g["flags"].Value, NumberStyles.HexNumber );

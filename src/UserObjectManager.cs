@@ -119,7 +119,7 @@ namespace Torrimex.Navsuite.UserObjects
     protected override void RemoveSpecial(Guid key)
     {
       UserObject obj = (UserObject) _Objects[key];
-      if (obj != null)
+      if (obj != null && obj.Name != null)
         _ObjectNames.Remove(obj.Name.ToUpper());
     }
 

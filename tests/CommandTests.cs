@@ -59,6 +59,9 @@ namespace UserObjects.Tests
         Assert.Null(space.Manager.Find(id));
         Assert.Null(space.Manager.Find("Reef"));
         Assert.Contains("Deleted " + id, space.Events);
+        Guid unnamed = space.Add(UserObjectAction.Create, null, TestSpace.Point(42, -70), 0, false);
+        space.Run(new UserObjectCmd(UserObjectAction.Delete, unnamed));
+        Assert.Null(space.Manager.Find(unnamed));
         // an unknown Guid is skipped
         space.Run(new UserObjectCmd(UserObjectAction.Notes, id, "gone"));
         Assert.DoesNotContain("Modified " + id, space.Events);

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 
 using System.Threading;
@@ -100,10 +101,23 @@ namespace UserObjects.Tests
       using (TestSpace space = new TestSpace())
       {
         space.Start();
-        Guid id = space.Add(UserObjectAction.Create, "Reef", TestSpace.Point(41.25, -70.75), 0, true);
-        space.Manager.Dispose();
-
-        space.Start();
+        Guid id;
+        CultureInfo before = CultureInfo.CurrentCulture;
+        // saved and loaded where the decimal separator is a comma
+        CultureInfo comma = (CultureInfo) CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+          id = space.Add(UserObjectAction.Create, "Reef", TestSpace.Point(41.25, -70.75), 0, true);
+          space.Manager.Dispose();
+          space.Start();
+        }
+        finally
+        {
+          CultureInfo.CurrentCulture = before;
+        }
         SUserObject s = space.Load(id);
         Assert.Equal("Reef", s.Name);
         Assert.Equal(41.25, s.Position.LatDeg, 6);
