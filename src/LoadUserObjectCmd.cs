@@ -70,7 +70,7 @@ namespace Torrimex.Navsuite.UserObjects
 			else if (_Key is GlobeArea)
 			{
 				// Load by area
-				suobjs = FilterForUserObjects(((NavObjectManager)uomgr).Find((GlobeArea)_Key, false));
+				suobjs = FilterForUserObjects(uomgr.Find((GlobeArea)_Key, false));
 			}
 			else if (_Key is UserObjectFlags[])
 			{
@@ -78,8 +78,8 @@ namespace Torrimex.Navsuite.UserObjects
 				UserObjectFlags[] flagArr = (UserObjectFlags[])_Key;
 				// Flag key must hold at least two entries: [0] is the flag value, [1] is the mask
 				// passed with it to Find.
-				UserObjectFlags flags = (UserObjectFlags)flagArr[0];
-				UserObjectFlags mask = (UserObjectFlags)flagArr[1];
+				UserObjectFlags flags = flagArr[0];
+				UserObjectFlags mask = flagArr[1];
 				suobjs = FilterForUserObjects(uomgr.Find(mask, flags));
 			}
 			else

@@ -122,7 +122,7 @@ namespace Torrimex.Navsuite.UserObjects
       obj.Flags = (UserObjectFlags) UInt32.Parse(g["flags"].Value, NumberStyles.HexNumber );
       obj.Position = ParsePosition( g );
 
-      GlobePoint vesselPos = ((NavObject) NavSpace.Vessel).Position;
+      GlobePoint vesselPos = NavSpace.Vessel.Position;
       string wzs = g["wzone"].Value;
       if (wzs != String.Empty)
       {

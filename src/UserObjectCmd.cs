@@ -244,7 +244,7 @@ namespace Torrimex.Navsuite.UserObjects
       }
       else
       {
-        GlobePoint vesselPos = ((NavObject) NavSpace.Vessel).Position;
+        GlobePoint vesselPos = NavSpace.Vessel.Position;
         GeometryDescriptor gd = new GeometryDescriptor(wzone);
         IGeometry[] geoms = gd.CreateMulti();
         Core.Zones.WarningZone[] zones = new Core.Zones.WarningZone[geoms.Length];
