@@ -142,8 +142,7 @@ namespace Torrimex.Navsuite.UserObjects
     {
       StringBuilder sb =
         new StringBuilder( "2UO");
-      String uoid = _Guid.ToString("N").ToUpper();
-      sb.Append( '|' ).Append( uoid )
+      sb.Append( '|' ).Append( _Guid.ToString("N").ToUpper() )
         .Append( '|' ).Append( _Created.ToString("yyyyMMdd-HHmmss", CultureInfo.InvariantCulture) )
         .Append( '|' ).Append( Name )
         .Append( '|' ).Append( Notes ).Append('|');
@@ -168,8 +167,7 @@ namespace Torrimex.Navsuite.UserObjects
       if (WarningZones != null)
       {
         Core.Zones.WarningZone zone = (Core.Zones.WarningZone) WarningZones[0];
-        string wzs = zone.AreaDescriptor;
-        sb.Append(wzs);
+        sb.Append(zone.AreaDescriptor);
       }
       sb.Append('|');
       // it is even possible to make V1 or V2 waypoint depending on format of
@@ -182,8 +180,7 @@ namespace Torrimex.Navsuite.UserObjects
           .Append(_TDPair.Vb).Append('|');
       // The XOR checksum covers everything up to and including the final '|' and is added as two
       // hex digits.
-      string chk = UserObjectBuilder.CheckSum(sb.ToString(), 0, sb.Length).ToString("X2");
-      sb.Append(chk);
+      sb.Append(UserObjectBuilder.CheckSum(sb.ToString(), 0, sb.Length).ToString("X2"));
       return sb.ToString();
     }
 

@@ -134,10 +134,7 @@ namespace Torrimex.Navsuite.UserObjects
         ZoneFlags flgs = obj.AnchorPoint ? (ZoneFlags.LocalOwnerUO | ZoneFlags.RelZone)
           : (ZoneFlags.LocalOwner | ZoneFlags.RelZone);
         for (int i = 0; i < geoms.Length; ++i)
-        {
-          GlobeArea ga = (GlobeArea) geoms[i];
-          zones[i] = new Core.Zones.WarningZone(obj, ga, flgs, vesselPos);
-        }
+          zones[i] = new Core.Zones.WarningZone(obj, (GlobeArea) geoms[i], flgs, vesselPos);
         obj.WarningZones = zones;
       }
       if (v2) // GRI stuff

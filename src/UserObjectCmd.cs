@@ -83,10 +83,7 @@ namespace Torrimex.Navsuite.UserObjects
           // Guid is carried in the exception.
           obj = (UserObject) NavSpace.UserObjectManager.Find(pos, 4);
           if (obj != null)
-          {
-            Guid id = obj.ID;
-            throw new DuplicateUserObjectPositionException(id.ToString());
-          }
+            throw new DuplicateUserObjectPositionException(obj.ID.ToString());
 
           string name = (string) _Args[3];
           // Import tries name, name/1 … name/9. If all ten are taken it falls back to name/<new
@@ -190,8 +187,7 @@ namespace Torrimex.Navsuite.UserObjects
           Modified();
           break;
         case UserObjectAction.ColorID:
-          byte colID = (byte) _Args[0];
-          obj.ColorID = colID;
+          obj.ColorID = (byte) _Args[0];
           Modified();
           break;
         case UserObjectAction.ImageID:
@@ -203,8 +199,7 @@ namespace Torrimex.Navsuite.UserObjects
           Modified();
           break;
         case UserObjectAction.WarningZone:
-          ZoneFlags zflgs = (ZoneFlags) _Args[1];
-          ExecuteZoneAction(mgr, obj, zflgs);
+          ExecuteZoneAction(mgr, obj, (ZoneFlags) _Args[1]);
           break;
 
         case UserObjectAction.Depth:
@@ -249,10 +244,7 @@ namespace Torrimex.Navsuite.UserObjects
         IGeometry[] geoms = gd.CreateMulti();
         Core.Zones.WarningZone[] zones = new Core.Zones.WarningZone[geoms.Length];
         for (int i = 0; i < geoms.Length; ++i)
-        {
-          IGeometry g = geoms[i];
-          zones[i] = new Core.Zones.WarningZone(obj, g as GlobeArea, flgs, vesselPos);
-        }
+          zones[i] = new Core.Zones.WarningZone(obj, geoms[i] as GlobeArea, flgs, vesselPos);
         obj.WarningZones = zones;
       }
       Modified();

@@ -130,10 +130,7 @@ namespace Torrimex.Navsuite.UserObjects
     {
       object o = _ObjectNames[userObjectName.ToUpper()];
       if (o != null)
-      {
-        Guid g = (Guid) o;
-        return (INavObject) _Objects[g];
-      }
+        return (INavObject) _Objects[(Guid) o];
       return null;
     }
 
