@@ -3,7 +3,7 @@ using Torrimex.Toolkit.ExceptionManagement;
 
 namespace Torrimex.Navsuite.UserObjects
 {
-  #region UserObject specific expectations
+  #region UserObject specific exceptions
   /// <summary>
   /// Thrown when a new waypoint would sit at the same position as an existing one; the message is
   /// that waypoint's Guid.

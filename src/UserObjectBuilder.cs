@@ -21,13 +21,12 @@ namespace Torrimex.Navsuite.UserObjects
     public const string DateTimeFmt = "yyyyMMdd-HHmmss";
 
     /// <summary>
-    /// XOR of the low byte of each character in s[start..length). Note that length is used as an
-    /// end index, not a count.
+    /// XOR of the low byte of each character in s[start..end).
     /// </summary>
-    public static int CheckSum(string s, int start, int length)
+    public static int CheckSum(string s, int start, int end)
     {
       int res = 0;
-      for (int i = start; i < length; ++i)
+      for (int i = start; i < end; ++i)
         res ^= s[i] & 0xff;
       return res;
     }

@@ -25,12 +25,12 @@ namespace Torrimex.Navsuite.UserObjects
     object[] _Args;
     bool _Modified;
 
-    public UserObjectCmd(UserObjectAction action, Guid obj, params object[] args)
+    public UserObjectCmd(UserObjectAction action, Guid objectGuid, params object[] args)
     {
-      if (obj == Guid.Empty)
+      if (objectGuid == Guid.Empty)
         throw new ArgumentException();
       _Action = action;
-      _ObjectGuid = obj;
+      _ObjectGuid = objectGuid;
       _Args = args;
     }
 
