@@ -143,7 +143,7 @@ namespace Torrimex.Navsuite.UserObjects
       StringBuilder sb =
         new StringBuilder( "2UO");
       sb.Append( '|' ).Append( _Guid.ToString("N").ToUpper() )
-        .Append( '|' ).Append( _Created.ToString("yyyyMMdd-HHmmss", CultureInfo.InvariantCulture) )
+        .Append( '|' ).Append( _Created.ToString(UserObjectBuilder.DateTimeFmt, CultureInfo.InvariantCulture) )
         .Append( '|' ).Append( Name )
         .Append( '|' ).Append( Notes ).Append('|');
       // An unknown temperature is written as an empty field and read back as Unknown.
